@@ -7,7 +7,7 @@ using System.Net;
 
 namespace ChaojiZhiz.BusinessManager
 {
-    class OrderManager
+    public class OrderManager
     {
         /// <summary>
         /// 根据用户名获取Order列表
