@@ -45,7 +45,7 @@ namespace ServerStub
             string path = req.Path.Value ?? "";
             string host = req.Host.Host;
             string answer = null;
-            string type = "text/plain";
+            string type = "text/html";
             Encoding encoding = Encoding.UTF8;
             if (host == "www.baidu.com" && path == "/s")
                 answer = Search(req.Query["wd"], "百度快照", "抱歉，没有找到与“{0}”相关的网页。");
@@ -57,6 +57,7 @@ namespace ServerStub
             {
                 IFormCollection form = await req.ReadFormAsync();
                 string name = path.Substring(path.LastIndexOf('/') + 1);
+                type = "text/plain";
                 lock (accounts)
                 {
                     if (path.StartsWith("/userapi.asmx/"))
@@ -74,7 +75,6 @@ namespace ServerStub
                 ctx.Response.StatusCode = 404;
                 return;
             }
-            if (path.StartsWith("/s")) type = "text/html";
             ctx.Response.ContentType = type + "; charset=" + encoding.WebName;
             await ctx.Response.Body.WriteAsync(encoding.GetBytes(answer));
         }

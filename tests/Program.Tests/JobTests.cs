@@ -40,10 +40,9 @@ namespace ChaojiZhiz.Tests
     [Collection("stub")]
     public class JobTests
     {
-        private static string NewUser(string name)
+        private static void NewUser(string name)
         {
             Assert.Equal("注册成功", UserManager.Register(name, "pwd", "10000", name + "@example.com", ""));
-            return name;
         }
 
         private static string OrderId(string name)
