@@ -12,7 +12,7 @@ namespace ChaojiZhiz.Tests
     /// </summary>
     public class StubFixture : IDisposable
     {
-        public const string Indexed = "http://indexed.example/";
+        public const string Indexed = "http://indexed.example/?a=1&b=2";
         public const string ChineseIndexed = "http://收录.example/页面";
         private readonly WebApplication app;
 
