@@ -16,9 +16,8 @@ namespace ChaojiZhiz.BusinessManager
         public static int GetBaiduSLIsNo(string url)
         {
             
-            string body = "";
             url = "http://www.baidu.com/s?ie=utf-8&mod=0&isid=c046ee17000061c2&pstg=0&tn=10018802_hao&wd=" + Uri.EscapeDataString(url) + "&rsv_bp=1&rsv_spt=3&ie=utf-8&rsv_sug3=1&rsv_sug4=36&f=8&rsv_sug1=1&rsv_sug=1&bs=" + Uri.EscapeDataString(url) + "&rsv_sid=1438_7828_7729_7477_7798_7414_7889_7474&f4s=1&csor=0&_ck=3966.1.134.51.21.629.72&_cr1=24725";
-            body = HttpHelpers.GetHTML(url, new CookieContainer());
+            string body = HttpHelpers.GetHTML(url, new CookieContainer());
             if ((body.Contains("抱歉，没有找到与") & body.Contains("相关的网页。")) || body.Contains("没有找到该URL。您可以直接访问"))
             {
                 return 1;

@@ -91,8 +91,7 @@ namespace ChaojiZhiz.BusinessManager
                  string para = Helpers.quoteParas(paraList);
                  string url = "http://203.0.113.10/urlorderapi.asmx/GetUrlCount";
                  string backResult = HttpHelpers.SendDataByPostUTF8(url, para, new CookieContainer());
-                 int i = Convert.ToInt32(backResult);
-                 return i;
+                 return Convert.ToInt32(backResult);
              }
              catch
              {
